@@ -22,6 +22,9 @@ public class CharacterSelection : MonoBehaviour
 
     private void OnEnable()
     {
+        // An unlock saved in an earlier run sets the static flag again.
+        if (PlayerPrefs.GetInt("P" + gameObject.name) == 1)
+            UnLockCharacterCallBack();
         // Index 0 is always selectable; every index other than 0 and 1 reads the character 3 flag.
         if (PlayerIndex == 0)
         {
