@@ -209,7 +209,7 @@ public static class Scenes
 
     static GameObject Player(string name, GameObject bloodStain)
     {
-        var p = Obj(name, null, false);
+        var p = Obj(name, null, false, 0, 0, -20);
         p.tag = "Player";
         p.AddComponent<Rigidbody>().isKinematic = true;
         Box(p, new Vector3(0, 1, 0), new Vector3(0.8f, 2, 0.8f));
