@@ -48,7 +48,7 @@ namespace UnityEngine
             return !building && Object.Alive(go) && !go.IsAsset && go.activeInHierarchy;
         }
 
-        /// <summary>Active objects of the open scenes, parents before their children.</summary>
+        /// <summary>Active objects of the open scenes, in the order they were made.</summary>
         public static IEnumerable<GameObject> LiveObjects()
         {
             return objects.Where(g => !g.destroyed && !g.IsAsset && g.activeInHierarchy).ToList();

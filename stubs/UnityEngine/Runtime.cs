@@ -15,7 +15,6 @@ namespace UnityEngine
         internal static double elapsed;
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; }
-        public static float time { get { return (float)elapsed; } }
     }
 
     public static class Input
