@@ -59,8 +59,11 @@ public static class Program
                 break;
             case "scene":
                 if (Engine.SceneIndex(arg) < 0) Console.WriteLine("no scene " + arg);
-                SceneManager.LoadScene(arg);
-                Engine.Step();
+                else
+                {
+                    SceneManager.LoadScene(arg);
+                    Engine.Step();
+                }
                 break;
             case "show":
                 Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
