@@ -174,6 +174,7 @@ namespace UnityEngine
                 }
             }
             doomed.Clear();
+            objects.RemoveAll(g => g.destroyed);
         }
 
         static void Remove(GameObject go)
@@ -185,7 +186,6 @@ namespace UnityEngine
                 g.destroyed = true;
                 foreach (Component c in g.components) c.destroyed = true;
             }
-            objects.RemoveAll(g => g.destroyed);
         }
 
         static IEnumerable<GameObject> Descendants(GameObject go)
@@ -200,6 +200,7 @@ namespace UnityEngine
             int index = pendingScene;
             pendingScene = -1;
             foreach (GameObject go in objects.Where(g => g.transform.parent is null && !g.asset && !g.kept).ToList()) Remove(go);
+            objects.RemoveAll(g => g.destroyed);
             invokes.RemoveAll(p => !Object.Alive(p.owner));
             coroutines.RemoveAll(c => !Object.Alive(c.owner));
             activeScene = index;

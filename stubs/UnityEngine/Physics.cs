@@ -59,10 +59,8 @@ namespace UnityEngine
             return Engine.LiveObjects().SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled).OrderBy(c => c.id).ToList();
         }
 
-        static bool Overlap(Collider a, Collider b)
+        static bool Overlap(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax)
         {
-            a.Bounds(out Vector3 amin, out Vector3 amax);
-            b.Bounds(out Vector3 bmin, out Vector3 bmax);
             return amin.x < bmax.x && bmin.x < amax.x && amin.y < bmax.y && bmin.y < amax.y && amin.z < bmax.z && bmin.z < amax.z;
         }
 
@@ -74,18 +72,28 @@ namespace UnityEngine
         internal static void Simulate()
         {
             List<Collider> colliders = Colliders();
+            int count = colliders.Count;
+            var bodies = new Rigidbody[count];
+            var min = new Vector3[count];
+            var max = new Vector3[count];
+            for (int i = 0; i < count; i++)
+            {
+                bodies[i] = colliders[i].attachedRigidbody;
+                colliders[i].Bounds(out min[i], out max[i]);
+            }
             var now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < colliders.Count; i++)
-                for (int j = i + 1; j < colliders.Count; j++)
+            for (int i = 0; i < count; i++)
+                for (int j = i + 1; j < count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if ((!a.isTrigger && !b.isTrigger) || (!ra && !rb) || (ra && ra == rb) || !Overlap(a, b)) continue;
+                    Rigidbody ra = bodies[i], rb = bodies[j];
+                    if ((!a.isTrigger && !b.isTrigger) || (!ra && !rb) || (ra && ra == rb) || !Overlap(min[i], max[i], min[j], max[j])) continue;
                     now.Add((a, b));
                     Deliver(a, b, touching.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter");
                 }
+            var enabled = new HashSet<Collider>(colliders);
             foreach (var (a, b) in touching)
-                if (!now.Contains((a, b)) && colliders.Contains(a) && colliders.Contains(b)) Deliver(a, b, "OnTriggerExit");
+                if (!now.Contains((a, b)) && enabled.Contains(a) && enabled.Contains(b)) Deliver(a, b, "OnTriggerExit");
             touching = now;
         }
 
