@@ -39,6 +39,7 @@ public class LevelSpawner : MonoBehaviour
         Constant.totalEnemies = levelDef.enemies.Length + levelDef.gangsters.Length;
         hud.levelReward = levelDef.reward;
         hud.totalTime = levelDef.timer;
+        Constant.isEscapeLevel = levelDef.isEscapelevel;
         //Spawn Enemies
         foreach (EnemyData data in levelDef.enemies)
         {

@@ -24,9 +24,9 @@ public class ObjectRotation : MonoBehaviour
             if (x)
                 transform.Rotate(speed * Time.deltaTime, 0, 0);
             if (y)
-                transform.Rotate(transform.rotation.x, speed * Time.deltaTime, transform.rotation.z);
+                transform.Rotate(0, speed * Time.deltaTime, 0);
             if (z)
-                transform.Rotate(transform.rotation.x, transform.rotation.y, speed * Time.deltaTime);
+                transform.Rotate(0, 0, speed * Time.deltaTime);
           }
 
       

@@ -143,7 +143,7 @@ public class gamemanager : MonoBehaviour
 
         if (remTime < 10 && remTime > 0)
         {
-            if (!isLevelEnd)
+            if (!isLevelEnd && !clockTickingSound.isPlaying)
                 clockTickingSound.Play();
         }
         else if (remTime <= 0)

@@ -254,6 +254,20 @@ public class JobTests
         Assert.Equal("3/3", gm.No_of_enemies.text);
         Assert.True(Active("CompleteScreen"));
         Assert.Equal(2, GameData.GetCurrentLevel());
+
+        // An escape level is not completed by kills.
+        var escape = (LevelDetails)Resources.Load("LevelDetails/lvl2", typeof(LevelDetails));
+        escape.isEscapelevel = true;
+        try
+        {
+            Fight(2);
+            Do("wait 3");
+            for (int i = 0; i < 10; i++) Do("click Punch");
+            Assert.Empty(Enemies());
+            Do("wait 3.1");
+            Assert.False(Active("CompleteScreen"));
+        }
+        finally { escape.isEscapelevel = false; }
     }
 
     [Fact]
@@ -290,6 +304,11 @@ public class JobTests
         Assert.Equal(100, gm.remTime, 0);
         Do("click TimePlus", "click NoTime");
         Assert.True(!Active("AddTimePanel") && Time.timeScale == 1);
+
+        // Under 10 s the clock ticks on instead of restarting each frame.
+        gm.remTime = 9;
+        Do("wait 1");
+        Assert.True(gm.clockTickingSound.time > 0.5f);
     }
 
     [Fact]
@@ -341,7 +360,11 @@ public class JobTests
     {
         Open("Gameplay");
         Do("wait 1");
-        Assert.InRange(GameObject.Find("Coin").transform.rotation.y, 0.65f, 0.76f);
+        Transform coin = GameObject.Find("Coin").transform;
+        Assert.InRange(coin.rotation.y, 0.65f, 0.76f);
+        coin.rotation = Quaternion.Euler(30, 0, 0);
+        Do("wait 1");
+        Assert.Equal(30, Vector3.Angle(coin.rotation * Vector3.up, Vector3.up), 1);
         Transform camera = GameObject.Find("Camera").transform;
         Vector3 toTarget = camera.GetComponent<LookAtCamera>().Player.transform.position - camera.position;
         Assert.True(Vector3.Dot(camera.forward, toTarget.normalized) > 0.99f);

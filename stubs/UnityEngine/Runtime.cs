@@ -168,8 +168,11 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        /// <summary>Seconds played since the last Play, which starts the clip from its beginning.</summary>
+        public float time { get; private set; }
+        public void Play() { isPlaying = true; time = 0; }
         public void Stop() { isPlaying = false; }
+        void Update() { if (isPlaying) time += Time.deltaTime; }
     }
 
     public class Camera : Behaviour
