@@ -243,7 +243,7 @@ public class HealthController : MonoBehaviour
 
     public bool AniPlayOver(string aniName)
     {
-        if (anim.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1)
+        if (anim.GetCurrentAnimatorStateInfo(0).IsName(aniName) && anim.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1)
         {
             return true;
         }

@@ -9,7 +9,7 @@ public class RaycastTest : MonoBehaviour
 
     void Update()
     {
-        Vector3 forward = transform.TransformDirection(Vector3.forward); Debug.DrawLine(transform.position, forward, Color.red, 100f);
+        Vector3 forward = transform.TransformDirection(Vector3.forward); Debug.DrawLine(transform.position, transform.position + forward * 10, Color.red, 0);
         // Checks every frame for any collider within 10 units straight ahead.
         if (Physics.Raycast(transform.position, forward, 10))
         {

@@ -39,9 +39,9 @@ public class instructions : MonoBehaviour
 
 
             StartCoroutine(traverse(mainString[i]));
-            // Each string gets 7 s whatever its length. At 0.05 s per character, a string over 140
-            // characters is still typing when the next one starts.
-            yield return new WaitForSeconds(7);
+            // Each string gets 7 s, or its typing time at 0.05 s per character when that is longer,
+            // so the next string starts only after this one is typed.
+            yield return new WaitForSeconds(Mathf.Max(7, mainString[i].Length * 0.05f));
         }
         parentscreen.SetActive(false);
         gamescreen.SetActive(true);
