@@ -40,7 +40,7 @@ public static class Program
         switch (words[0])
         {
             case "click":
-                Button button = Engine.LiveObjects().Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.name == arg);
+                Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == arg);
                 if (button == null) Console.WriteLine("no button " + arg);
                 else if (!button.interactable) Console.WriteLine(arg + " is locked");
                 else
