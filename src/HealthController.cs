@@ -223,15 +223,13 @@ public class HealthController : MonoBehaviour
     /// </summary>
     public bool IsAttacked(Transform player, Transform target, float left, float front)
     {
-        float left_param = left;
-        float front_param = front;
         Vector3 dir = target.position - player.position;
 
-        if (Mathf.Abs(Vector3.Dot(dir, player.right)) <= left_param)
+        if (Mathf.Abs(Vector3.Dot(dir, player.right)) <= left)
         {
             float dot = Vector3.Dot(dir, player.forward);
 
-            if (dot > 0 && dot <= front_param)
+            if (dot > 0 && dot <= front)
             {
                 return true;
             }

@@ -25,7 +25,7 @@ public class Menumanager : MonoBehaviour
     void Update()
     {
         // Refreshed every frame so reward coins appear without a separate update call.
-        Wallet.text = GameData.GetRewardCoin().ToString()+"";
+        Wallet.text = GameData.GetRewardCoin().ToString();
         
     }
 

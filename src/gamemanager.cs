@@ -104,7 +104,6 @@ public class gamemanager : MonoBehaviour
         // of 0 at Start gives a rate of 0.
         deleteTime = loadingCover.fillAmount / cdTime;
     }
-    GameObject go;
     // Update is called once per frame
 
     void Update()
@@ -116,7 +115,7 @@ public class gamemanager : MonoBehaviour
             anim.SetTrigger("punch");
         }
 
-        No_of_enemies.text = (Constant.enemiesKilled + "/" + Constant.totalEnemies).ToString();
+        No_of_enemies.text = Constant.enemiesKilled + "/" + Constant.totalEnemies;
 
         if (isSpecialAttack)
         {

@@ -48,7 +48,7 @@ public class instructions : MonoBehaviour
         controlFreakUI.SetActive(true);
         foreach (EnemyAI ai in enemies)
         {
-            ai.GetComponent<EnemyAI>().enabled = true;
+            ai.enabled = true;
             ai.GetComponent<NavMeshAgent>().enabled = true;
         }
 
