@@ -32,10 +32,10 @@ public class LevelIndex : MonoBehaviour
         Constant.selectedLevel = value;
         loading.SetActive(true);
         // The two-second delay keeps the loading panel visible before the scene loads.
-        Invoke("call", 2);
+        Invoke("LoadGameplay", 2);
         
     }
-    void call()
+    void LoadGameplay()
     {
         SceneManager.LoadScene("Gameplay");
     }
