@@ -35,15 +35,17 @@ namespace UnityEngine
             if (Alive(o)) Engine.doomed.Add(o);
         }
 
+        /// <summary>The object itself, or the one a component sits on.</summary>
+        static GameObject GameObjectOf(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
+
         public static void DontDestroyOnLoad(Object o)
         {
-            GameObject go = o as GameObject ?? ((Component)o).gameObject;
-            go.transform.root.gameObject.kept = true;
+            GameObjectOf(o).transform.root.gameObject.kept = true;
         }
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            GameObject source = GameObjectOf(original);
             var map = new Dictionary<Object, Object>();
             GameObject copy = Copy(source, map);
             copy.name = source.name + "(Clone)";
@@ -57,7 +59,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            Transform t = (copy as GameObject ?? ((Component)(Object)copy).gameObject).transform;
+            Transform t = GameObjectOf(copy).transform;
             t.position = position;
             t.rotation = rotation;
             return copy;
